@@ -8,6 +8,14 @@ namespace Migrations.Workflow.Migrations
     [Migration("20250323131437_ModifyTableWF_RequestTypeClosingExceptions")]
     public partial class ModifyTableWF_RequestTypeClosingExceptions : Migration
     {
+        /// <inheritdoc />
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
 
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
     }
 }

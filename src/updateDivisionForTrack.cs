@@ -33,8 +33,11 @@ using DAL.Workflow.Tracks.Message.Input;
 using DAL.Workflow.Tracks.WriteOff;
 using DAL.Workflow.SantaArchive.RegisterNomenclature;
 
+#nullable disable
+
 namespace Migrations.Workflow.Migrations
 {
+    /// <inheritdoc />
     [DbContext(typeof(WorkflowContext))]
     [Migration("20230719070144_updateDivisionForTrack")]
     public partial class updateDivisionForTrack : Migration
@@ -107,6 +110,7 @@ namespace Migrations.Workflow.Migrations
                 onDelete: ReferentialAction.Restrict);
         }
 
+        /// <inheritdoc />
         protected override void Down(MigrationBuilder migrationBuilder)
         {
             // The key is dropped before the rename back, mirroring Up.

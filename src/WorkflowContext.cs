@@ -1,0 +1,12 @@
+using Microsoft.EntityFrameworkCore;
+
+namespace DAL.Workflow.ApplicationContext
+{
+    public class WorkflowContext : DbContext
+    {
+        public WorkflowContext(DbContextOptions<WorkflowContext> options)
+            : base(options)
+        {
+        }
+    }
+}
